@@ -1,0 +1,4 @@
+using UnityEngine;
+using System.Net.Sockets;
+
+public delegate void OscMessageHandler( OscMessage oscM );
