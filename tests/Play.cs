@@ -1,0 +1,66 @@
+// Plays typed commands through the example's own levels and returns what the game printed.
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Play
+{
+	// A fresh start, as a new run of the example has: the scripts' static fields back to their defaults.
+	public static string Run (string level, params string[] commands)
+	{
+		foreach (Type type in typeof(Menu).Assembly.GetTypes())
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!field.IsLiteral && !field.IsInitOnly && !type.Name.Contains("<"))
+					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+		StringWriter output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		try
+		{
+			Host.Start(level);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return Checked(output.ToString()) + More(commands);
+	}
+
+	// More commands in the same run.
+	public static string More (params string[] commands)
+	{
+		StringWriter output = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(output);
+		try
+		{
+			foreach (string command in commands)
+				if (!Engine.quit)
+					Host.Run(command);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return Checked(output.ToString());
+	}
+
+	static string Checked (string text)
+	{
+		Console.Write(text);
+		Assert.DoesNotContain("Exception in", text);
+		return text;
+	}
+
+	// The text after the first place where what appears, to check what came next.
+	public static string After (string text, string what)
+	{
+		int i = text.IndexOf(what);
+		Assert.True(i >= 0, "never printed: " + what);
+		return text.Substring(i + what.Length);
+	}
+}
