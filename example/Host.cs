@@ -17,6 +17,8 @@ public static class Host
 			Engine.AddLevel("Intro", () => Levels.Island("Intro"));
 			Engine.AddLevel("Game", () => Levels.Island("Game"));
 			Engine.AddLevel("Test", () => Levels.Island("Test"));
+			Engine.AddPrefab("Velicoraptor", Levels.Velicoraptor);
+			Engine.AddPrefab("Birds", Levels.Birds);
 		}
 		Engine.Start(level);
 	}

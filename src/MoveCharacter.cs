@@ -280,7 +280,7 @@ public class MoveCharacter : AudioManager {
 				break;
 			case "Cave/Inside/Floor" :
 			case "Cave/Door" :
-			case "RadioStation/Outside/Dirt" :
+			case "Radio Station/Outside/Dirt" :
 				if (rightFoot)
 				{
 					rightFoot = false;
@@ -292,8 +292,8 @@ public class MoveCharacter : AudioManager {
 					AudioManager.Play (gravelWalkLeft[Random.Range (0, gravelWalkLeft.Length)], transformation, volume, true, "Footstep");
 				}
 				break;
-			case "RadioStation/Door" :
-			case "RadioStation/Inside/Floor" :
+			case "Radio Station/Door" :
+			case "Radio Station/Inside/Floor" :
 				AudioManager.Play (metalWalk[Random.Range (0, metalWalk.Length)], transformation, volume, true, "Footstep");
 				break;
 			default :		

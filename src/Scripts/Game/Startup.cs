@@ -59,7 +59,7 @@ public class Startup : MonoBehaviour {
 		
 		if( fading && AudioListener.volume > 0) {
 			FadeOut();
-		} else if(AudioListener.volume <= 0) {
+		} else if(fading && AudioListener.volume <= 0) {
 			Application.LoadLevel("Intro");
 		}
 		
