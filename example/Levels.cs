@@ -85,8 +85,8 @@ public static class Levels
 		if (level == "Test")
 		{
 			Host.Add<TestInteraction>(interaction);
-			Box(Make("Engine", null, 2, 2), 1, 1);
-			Box(Make("Options", null, -2, 2), 1, 1);
+			Box(Make("Engine", null, 1.5f, 1.5f), 1, 1);
+			Box(Make("Options", null, -1.5f, 1.5f), 1, 1);
 		}
 
 		GameObject zones = new GameObject("Audio Zones");

@@ -63,4 +63,19 @@ public static class Play
 		Assert.True(i >= 0, "never printed: " + what);
 		return text.Substring(i + what.Length);
 	}
+
+	// The volume of the last "hear" line for that clip.
+	public static float Volume (string text, string clip)
+	{
+		int i = text.LastIndexOf("hear " + clip + " [");
+		Assert.True(i >= 0, "never heard: " + clip);
+		string vol = text.Substring(text.IndexOf(" vol ", i) + 5);
+		return float.Parse(vol.Substring(0, vol.IndexOf(' ')), System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	public static void RemoveRaptors ()
+	{
+		foreach (Transform raptor in GameObject.Find("Velicoraptors").transform)
+			UnityEngine.Object.Destroy(raptor.gameObject);
+	}
 }

@@ -94,8 +94,7 @@ namespace UnityEngine
 
 		static float Degrees (double radians)
 		{
-			float d = (float)(radians * 180 / Math.PI) % 360;
-			return d < 0 ? d + 360 : d;
+			return (float)((Math.Round(radians * 180 / Math.PI, 4) % 360 + 360) % 360);
 		}
 
 		public static Quaternion LookRotation (Vector3 forward)
