@@ -149,6 +149,7 @@ public static class Levels
 		if (parent != null)
 			go.transform.parent = parent.transform;
 		go.transform.position = new Vector3(x, 0, z);
+		go.transform.localRotation = Quaternion.identity;
 		return go;
 	}
 
