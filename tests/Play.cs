@@ -9,49 +9,35 @@ using Xunit;
 
 public static class Play
 {
+	static StringWriter log;
+	static int read;
+
 	// A fresh start, as a new run of the example has: the scripts' static fields back to their defaults.
+	// What the game prints from then on is kept, and each call returns what came since the last.
 	public static string Run (string level, params string[] commands)
 	{
 		foreach (Type type in typeof(Menu).Assembly.GetTypes())
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				if (!field.IsLiteral && !field.IsInitOnly && !type.Name.Contains("<"))
 					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try
-		{
-			Host.Start(level);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return Checked(output.ToString()) + More(commands);
+		Console.SetOut(log = new StringWriter());
+		read = 0;
+		Host.Start(level);
+		return More(commands);
 	}
 
-	// More commands in the same run.
 	public static string More (params string[] commands)
 	{
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try
-		{
-			foreach (string command in commands)
-				if (!Engine.quit)
-					Host.Run(command);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return Checked(output.ToString());
+		foreach (string command in commands)
+			if (!Engine.quit)
+				Host.Run(command);
+		string text = log.ToString().Substring(read);
+		read += text.Length;
+		return Checked(text);
 	}
 
 	static string Checked (string text)
 	{
-		Console.Write(text);
 		Assert.DoesNotContain("Exception in", text);
 		return text;
 	}
