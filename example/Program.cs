@@ -10,5 +10,6 @@ public static class Program
 		string line;
 		while (!UnityEngine.Engine.quit && (line = Console.ReadLine()) != null)
 			Host.Run(line);
+		UnityEngine.Engine.Stop();
 	}
 }
