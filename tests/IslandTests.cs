@@ -6,10 +6,6 @@ using Xunit;
 // the shed lies north, the cave west, the radio station south, the beach and the ocean east.
 public class IslandTests
 {
-	const string TurnEast = "mouse 6 0 0.02", TurnWest = "mouse -6 0 0.02", TurnSouth = "mouse 12 0 0.02";
-
-	static Vector3 Position (string name) { return GameObject.Find(name).transform.position; }
-
 	[Fact]
 	public void StepsAlternateShuffleSidewaysAndQuickenWhenRunning ()
 	{
@@ -17,13 +13,13 @@ public class IslandTests
 		Assert.Matches(@"0.02 play leavesWalkLeft_\d+ \[Footstep\][^$]*0.42 play leavesWalkRight_[^$]*0.82 play leavesWalkLeft_[^$]*1.22 play leavesWalkRight_", text);
 		Assert.Matches(@"2.32 play leavesShuffle_\d+ \[Footstep\][^$]*2.72 play leavesShuffle_", text);
 		Assert.Matches(@"3.82 play leavesRun(Left|Right)_\d+ \[Footstep\][^$]*4.18 play leavesRun(Left|Right)_", text);
-		Assert.True(Position("Character").z > 16 && Position("Character").x > 1.5f);
+		Assert.True(Play.Position("Character").z > 16 && Play.Position("Character").x > 1.5f);
 	}
 
 	[Fact]
 	public void FootstepsFollowTheGroundFromJungleToSandToWater ()
 	{
-		string text = Play.Run("Intro", TurnEast, "hold w+left shift 5.9", "hold w 8", "hold w 2.8", "hold w 2.6");
+		string text = Play.Run("Intro", Play.TurnEast, "hold w+left shift 5.9", "hold w 8", "hold w 2.8", "hold w 2.6");
 		Assert.Matches("leavesRun[^$]*sandWalk[^$]*waterWalkLevel3[^$]*waterWalkLevel4[^$]*underWaterSwimming", text);
 		Assert.DoesNotMatch("sandWalk[^$]*leavesWalk", text);
 	}
@@ -34,7 +30,7 @@ public class IslandTests
 		Play.Run("Intro", "wait 0.1");
 		OscReceiver.usingGyro = true;
 		Play.More("hold d 1");
-		Assert.Equal(0, Position("Character").x, 2);
+		Assert.Equal(0, Play.Position("Character").x, 2);
 		Assert.Equal(60, GameObject.Find("Character").transform.rotation.eulerAngles.y, 1);
 	}
 
@@ -71,17 +67,17 @@ public class IslandTests
 	{
 		string text = Play.Run("Intro", "hold w 3.2", "hold w 0.5", "wait 1");
 		Assert.Matches(@"woodWalk[^$]*play doorSound \[Sound\]", text);
-		Assert.InRange(Position("Character").z, 19.7f, 21);
+		Assert.InRange(Play.Position("Character").z, 19.7f, 21);
 		text = Play.More("hold w 2", "listen", "hold s 3", "wait 1.5", "listen");
 		Assert.Matches(@"play doorSound \[Sound\][^$]*hear jungleAmbience \[Jungle\] vol 1 ", text);
-		Assert.InRange(Position("Character").z, 16, 18.5f);
+		Assert.InRange(Play.Position("Character").z, 16, 18.5f);
 		Assert.Equal(0, Play.Volume(text, "shedAmbience"));
 	}
 
 	[Fact]
 	public void CaveDoorCrossFadesCaveAndJungleOnGravel ()
 	{
-		string text = Play.Run("Intro", TurnWest, "hold w 5.5", "listen");
+		string text = Play.Run("Intro", Play.TurnWest, "hold w 5.5", "listen");
 		Assert.Matches("gravelWalk", text);
 		Assert.Equal(1, Play.Volume(text, "caveAmbience"));
 		Assert.Equal(0, Play.Volume(text, "jungleAmbience"));
@@ -96,9 +92,9 @@ public class IslandTests
 	[Fact]
 	public void RadioStationDoorIsLockedUntilTheCavesKeycard ()
 	{
-		string text = Play.Run("Intro", TurnSouth, "hold w 9", "hold w 1");
+		string text = Play.Run("Intro", Play.TurnSouth, "hold w 9", "hold w 1");
 		Assert.Matches(@"gravelWalk[^$]*play accessDenied \[Sound\]", text);
-		Assert.Equal(-42.8f, Position("Character").z, 1);
+		Assert.Equal(-42.8f, Play.Position("Character").z, 1);
 		GameObject.Find("Character").GetComponent<CharacterControl>().SetStage(1);
 		text = Play.More("wait 1.2", "hold w 5", "listen");
 		Assert.Matches(@"play accessGranted [^$]*play doorSound [^$]*play metalWalk_", text);
@@ -111,7 +107,7 @@ public class IslandTests
 	[Fact]
 	public void BeachTransitionAndShoreFadeBeachAndOceanSounds ()
 	{
-		string text = Play.Run("Intro", TurnEast, "hold w+left shift 5.9", "hold w 1", "listen");
+		string text = Play.Run("Intro", Play.TurnEast, "hold w+left shift 5.9", "hold w 1", "listen");
 		Assert.Contains("0.00 play jungleSound [Beach] vol 1 at Sound", text);
 		Assert.Contains("0.00 play jungleSound [Ocean] vol 1 at Audio: jungleSound", text);
 		Assert.Equal(0.25f, Play.Volume(text, "jungleAmbience"), 2);
@@ -124,7 +120,7 @@ public class IslandTests
 	[Fact]
 	public void FarOutInTheOceanThePlayerGoesUnderAndDrowns ()
 	{
-		string text = Play.Run("Intro", TurnEast, "hold w+left shift 5.9", "hold w 11.5", "listen");
+		string text = Play.Run("Intro", Play.TurnEast, "hold w+left shift 5.9", "hold w 11.5", "listen");
 		Assert.Matches(@"play underWater \[Drowning\][^$]*play splashDownSound \[Drowning\][^$]*hear wavesUnderWater_\d+ \[Drowning\] vol 0.5 pitch 1 lowpass 1500", text);
 		text = Play.More("hold s 1", "wait 2");
 		Assert.Matches(@"play hardBreath [^$]*play splashUpSound ", text);
@@ -153,7 +149,7 @@ public class IslandTests
 		Assert.Equal(6, now.Length);
 		Assert.Contains(first, bird => bird == null);
 		foreach (Transform bird in now)
-			Assert.InRange(Vector3.Distance(bird.position, Position("BirdRoute")), 0, 811);
+			Assert.InRange(Vector3.Distance(bird.position, Play.Position("BirdRoute")), 0, 811);
 		Assert.Matches(@"play birdSounds_\d+ \[Sound\] vol 0.8 at Emitter", text);
 	}
 
@@ -180,17 +176,17 @@ public class IslandTests
 	public void StonesRollAlongTheRadioStationDoorsFacing ()
 	{
 		Play.Run("Intro", "wait 2");
-		Assert.Equal(-34, Position("Stones").z, 1);
-		Assert.Equal(10, Position("Stones").x, 1);
+		Assert.Equal(-34, Play.Position("Stones").z, 1);
+		Assert.Equal(10, Play.Position("Stones").x, 1);
 	}
 
 	[Fact]
 	public void InTheTestLevelHoldingEMovesEngineAndOptions ()
 	{
 		Play.Run("Test", "wait 0.5");
-		Vector3 engine = Position("Engine");
+		Vector3 engine = Play.Position("Engine");
 		Play.More("hold e 0.1");
-		Assert.NotEqual(engine.x, Position("Engine").x);
-		Assert.InRange(Vector3.Distance(engine, Position("Engine")), 0.01f, 100 * 1.5f);
+		Assert.NotEqual(engine.x, Play.Position("Engine").x);
+		Assert.InRange(Vector3.Distance(engine, Play.Position("Engine")), 0.01f, 100 * 1.5f);
 	}
 }

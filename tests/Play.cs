@@ -9,6 +9,9 @@ using Xunit;
 
 public static class Play
 {
+	// One frame of the mouse turns the player a quarter or a half round.
+	public const string TurnEast = "mouse 6 0 0.02", TurnWest = "mouse -6 0 0.02", TurnSouth = "mouse 12 0 0.02";
+
 	static StringWriter log;
 	static int read;
 
@@ -59,9 +62,5 @@ public static class Play
 		return float.Parse(vol.Substring(0, vol.IndexOf(' ')), System.Globalization.CultureInfo.InvariantCulture);
 	}
 
-	public static void RemoveRaptors ()
-	{
-		foreach (Transform raptor in GameObject.Find("Velicoraptors").transform)
-			UnityEngine.Object.Destroy(raptor.gameObject);
-	}
+	public static Vector3 Position (string name) { return GameObject.Find(name).transform.position; }
 }

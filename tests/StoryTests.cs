@@ -5,10 +5,6 @@ using Xunit;
 // The story in level "Game", played in the order a player meets it.
 public class StoryTests
 {
-	const string TurnEast = "mouse 6 0 0.02", TurnWest = "mouse -6 0 0.02", TurnSouth = "mouse 12 0 0.02";
-
-	static Vector3 Position (string name) { return GameObject.Find(name).transform.position; }
-
 	static CharacterControl Character () { return GameObject.Find("Character").GetComponent<CharacterControl>(); }
 
 	[Fact]
@@ -30,11 +26,11 @@ public class StoryTests
 		OscReceiver.usingGyro = true;
 		string text = Play.More("hold w 31");
 		Assert.Equal(3, Regex.Matches(text, @"play calibrated \[Sound\] vol 0.5 at Character").Count);
-		Assert.Equal(0, Position("Character").z, 2);
+		Assert.Equal(0, Play.Position("Character").z, 2);
 		OscReceiver.calibrated = true;
 		text = Play.More("wait 1", "hold w 1");
 		Assert.Contains("play ipodControl [Sound] vol 0.2", text);
-		Assert.Equal(5, Position("Character").z, 1);
+		Assert.Equal(5, Play.Position("Character").z, 1);
 	}
 
 	[Fact]
@@ -60,9 +56,9 @@ public class StoryTests
 	{
 		string text = Play.Run("Game", "hold w 1");
 		Assert.Contains("0.00 play introsequence [Sound] vol 1 at Character", text);
-		Assert.Equal(0, Position("Character").z);
+		Assert.Equal(0, Play.Position("Character").z);
 		Play.More("wait 1", "hold w 1");
-		Assert.Equal(5, Position("Character").z, 1);
+		Assert.Equal(5, Play.Position("Character").z, 1);
 		GameObject.Find("Main Camera").GetComponent<LifeControl>().changeHealth(-100);
 		text = Play.More("wait 16");
 		Assert.Contains("play introsequenceShort [Sound] vol 1 at Character", text);
@@ -74,10 +70,10 @@ public class StoryTests
 		string text = Play.Run("Game", "wait 2", "hold w 5.2", "hold w 0.6", "press e", "hold w 1", "listen");
 		Assert.Matches(@"play turnOffRadioSound \[Sound\] vol 1 at PlayingAudio[^$]*play InteractWithRadio \[Dialogue\] vol 1 at Character", text);
 		Assert.DoesNotContain("hear radioMusic", text);
-		Assert.Equal(27.1f, Position("Character").z, 1);
+		Assert.Equal(27.1f, Play.Position("Character").z, 1);
 		Assert.True(GameObject.Find("Main Camera").GetComponent<ShotgunScript>().equipshotgun);
 		Play.More("wait 1", "hold s 1");
-		Assert.InRange(Position("Character").z, 23.5f, 23.8f);
+		Assert.InRange(Play.Position("Character").z, 23.5f, 23.8f);
 		text = Play.More("wait 40");
 		MatchCollection creaks = Regex.Matches(text, @"([\d.]+) play creakingSounds_\d+ \[Sound\] vol 0.5 at Character");
 		Assert.InRange(creaks.Count, 2, 4);
@@ -87,7 +83,7 @@ public class StoryTests
 	[Fact]
 	public void InTheCaveTheBodyHoldsTheRadioStationsKeycard ()
 	{
-		string text = Play.Run("Game", "wait 2", TurnWest, "hold w 5.5", "hold w 2.8");
+		string text = Play.Run("Game", "wait 2", Play.TurnWest, "hold w 5.5", "hold w 2.8");
 		Assert.Matches(@"play batSound \[Sound\][^$]*play deadGuy \[Dialogue\] vol 1 at Character", text);
 		text = Play.More("press e", "wait 3");
 		Assert.Contains("Got keycard: RadioStation", text);
@@ -99,15 +95,15 @@ public class StoryTests
 	[Fact]
 	public void InTheRadioStationTheRadioGivesTheFencesKeycard ()
 	{
-		Play.Run("Game", "wait 2", TurnSouth);
+		Play.Run("Game", "wait 2", Play.TurnSouth);
 		Character().GotKeyCard("RadioStation");
 		string text = Play.More("hold w 9", "wait 3", "hold w 2");
 		Assert.Matches(@"play accessGranted [^$]*play enterRadioStation \[Dialogue\] vol 0.5 at Character", text);
-		float z = Position("Character").z;
+		float z = Play.Position("Character").z;
 		Play.More("hold w 1");
-		Assert.Equal(z, Position("Character").z);
+		Assert.Equal(z, Play.Position("Character").z);
 		text = Play.More("wait 1", "hold w 1.6", "press e", "hold w 1");
-		Assert.Equal(z - 8, Position("Character").z, 1);
+		Assert.Equal(z - 8, Play.Position("Character").z, 1);
 		Assert.Contains("play computerNotWorking [Dialogue] vol 0.25 at Character", text);
 		text = Play.More("wait 1.5");
 		Assert.Matches(@"Got keycard: Fence[^$]*", text);
@@ -119,20 +115,20 @@ public class StoryTests
 	[Fact]
 	public void TheFenceShocksWithoutItsKeycard ()
 	{
-		string text = Play.Run("Game", "wait 2", "hold w 2", TurnWest, "hold w+left shift 15.2");
+		string text = Play.Run("Game", "wait 2", "hold w 2", Play.TurnWest, "hold w+left shift 15.2");
 		Assert.Matches(@"play electrocute \[Sound\] vol 1 at Character[^$]*play accessDenied \[Sound\] vol 1 at PlayingAudio", text);
 		Assert.Equal(20, GameObject.Find("Main Camera").GetComponent<LifeControl>().health);
-		Assert.Equal(-146, Position("Character").x, 0);
+		Assert.Equal(-146, Play.Position("Character").x, 0);
 		Play.More("hold w 1");
-		Assert.Equal(-146, Position("Character").x, 0);
+		Assert.Equal(-146, Play.Position("Character").x, 0);
 		Play.More("wait 1", "hold w 0.1");
-		Assert.True(Position("Character").x < -146.2f);
+		Assert.True(Play.Position("Character").x < -146.2f);
 	}
 
 	[Fact]
 	public void WithItsKeycardTheFenceOpensToTheEnding ()
 	{
-		Play.Run("Game", "wait 2", "hold w 2", TurnWest);
+		Play.Run("Game", "wait 2", "hold w 2", Play.TurnWest);
 		Character().GotKeyCard("Fence");
 		string text = Play.More("hold w+left shift 15.2", "wait 8");
 		Assert.Matches(@"play accessGranted \[Sound\][^$]*play fenceOpen \[Jungle\][^$]*play davidEnding \[Dialogue\][^$]*play endMusic \[Music\]", text);
@@ -145,7 +141,7 @@ public class StoryTests
 	[Fact]
 	public void ASoundLogPlaysOnThePlayerAndIsGoneAfterwards ()
 	{
-		string text = Play.Run("Game", "wait 2.5", TurnSouth, "hold w 2", "mouse -6 0 0.02", "hold w 3.6", "press e", "wait 5");
+		string text = Play.Run("Game", "wait 2.5", Play.TurnSouth, "hold w 2", "mouse -6 0 0.02", "hold w 3.6", "press e", "wait 5");
 		Assert.Matches(@"play LogFile \[Jungle\] vol 0.2 at SoundLog[^$]*play LogFileInteract \[Sound\] vol 0.5 at Character[^$]*play LogFile \[Sound\] vol 0.6 at Character", text);
 		Assert.Null(GameObject.Find("SoundLog"));
 	}
@@ -153,7 +149,7 @@ public class StoryTests
 	[Fact]
 	public void PressingEAgainOrADialogueEndsASoundLog ()
 	{
-		Play.Run("Game", "wait 2.5", TurnSouth, "hold w 2", "mouse -6 0 0.02", "hold w 3.6");
+		Play.Run("Game", "wait 2.5", Play.TurnSouth, "hold w 2", "mouse -6 0 0.02", "hold w 3.6");
 		GameObject.Find("SoundLog").GetComponent<SoundLogScript>().LogFile = new AudioClip("LogFile", 10);
 		string text = Play.More("press e", "wait 2.5", "press e", "wait 2", "press e", "wait 1.5", "press e", "wait 0.1");
 		Match log = Regex.Match(text, @"([\d.]+) play LogFile \[Sound\] vol 0.6 at Character[^$]*?([\d.]+) play EndLogFile \[Sound\] vol 0.5 at Character");
