@@ -52,7 +52,6 @@ namespace UnityEngine
 	{
 		internal List<Component> components = new List<Component>();
 		internal bool inScene;
-		internal int id;
 		string myName;
 
 		public Transform transform { get; private set; }
