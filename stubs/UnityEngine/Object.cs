@@ -152,8 +152,8 @@ namespace UnityEngine
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
 		internal string name;
-		internal float resumeAt;
-		internal int startFrame;
+		internal double resumeAt;
+		internal int steppedFrame;
 	}
 
 	public class Transform : Component, IEnumerable
