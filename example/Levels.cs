@@ -68,7 +68,7 @@ public static class Levels
 		Box(Make("Dirt", outside, 0, -40), 10, 6);
 		Box(Make("Hill", outside, 15, -45), 10, 10);
 		Host.Add<RollingStones>(Sound(Make("Stones", world, 10, -40), "rollingStones", "Sound"));
-		Host.Add<SoundLogScript>(Box(Make("SoundLog", world, 20, -10), 2, 2));
+		Host.Add<SoundLogScript>(Box(Make("SoundLog", world, 20, -10), 2, 2)).LogFile = new AudioClip("LogFile", 30);
 
 		GameObject fence = Make("Fence", null, -150, 0);
 		Host.Add<FenceControl>(fence);
