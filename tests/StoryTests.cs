@@ -138,10 +138,13 @@ public class StoryTests
 		Assert.Matches(@"listener volume 0.[0-8]", text);
 	}
 
+	// From the start: 10 m south, then 20 m east to the sound log.
+	static readonly string[] ToTheSoundLog = { "wait 2.5", Play.TurnSouth, "hold w 2", "mouse -6 0 0.02", "hold w 3.6" };
+
 	[Fact]
 	public void ASoundLogPlaysOnThePlayerAndIsGoneAfterwards ()
 	{
-		string text = Play.Run("Game", "wait 2.5", Play.TurnSouth, "hold w 2", "mouse -6 0 0.02", "hold w 3.6", "press e", "wait 33");
+		string text = Play.Run("Game", ToTheSoundLog) + Play.More("press e", "wait 33");
 		Assert.Matches(@"play LogFile \[Jungle\] vol 0.2 at SoundLog[^$]*play EndLogFile \[Jungle\] vol 0.3 at SoundLog[^$]*play LogFileInteract \[Sound\] vol 0.5 at Character[^$]*play LogFile \[Sound\] vol 0.6 at Character", text);
 		Assert.Null(GameObject.Find("SoundLog"));
 	}
@@ -149,13 +152,15 @@ public class StoryTests
 	[Fact]
 	public void PressingEAgainOrADialogueEndsASoundLog ()
 	{
-		Play.Run("Game", "wait 2.5", Play.TurnSouth, "hold w 2", "mouse -6 0 0.02", "hold w 3.6");
+		Play.Run("Game", ToTheSoundLog);
 		string text = Play.More("press e", "wait 2.5", "press e", "wait 2", "press e", "wait 1.5", "press e", "wait 0.1");
 		Match log = Regex.Match(text, @"([\d.]+) play LogFile \[Sound\] vol 0.6 at Character[^$]*?([\d.]+) play EndLogFile \[Sound\] vol 0.5 at Character");
 		Assert.InRange(float.Parse(log.Groups[2].Value) - float.Parse(log.Groups[1].Value), 3.1f, 4.1f);
 		Assert.Null(GameObject.Find("SoundLog"));
 
-		Play.Run("Game", "wait 2.5", Play.TurnSouth, "hold w 2", Play.TurnWest, "hold w 3.6", "press e", Play.TurnWest, "hold w 2", Play.TurnWest, "hold w 3.6", Play.TurnEast, "hold w 5.8");
+		// From the log, with its recording playing: north, west, then north again to the shed radio's table.
+		Play.Run("Game", ToTheSoundLog);
+		Play.More("press e", "mouse -6 0 0.02", "hold w 2", "mouse -6 0 0.02", "hold w 3.6", "mouse 6 0 0.02", "hold w 5.8");
 		Assert.NotNull(GameObject.Find("SoundLog"));
 		Assert.Matches(@"play EndLogFile \[Sound\] vol 0.5 at Character[^$]*play InteractWithRadio", Play.More("press e", "wait 0.1"));
 		Assert.Null(GameObject.Find("SoundLog"));
