@@ -64,7 +64,7 @@ public class LifeControl : MonoBehaviour {
 
 	void changeHeartbeat ()
 	{
-		if (health < 100 && health != 0 && !GameObject.Find (AudioManager.GetSoundGOName( heartbeatSound )))
+		if (health < 100 && health > 0 && !GameObject.Find (AudioManager.GetSoundGOName( heartbeatSound )))
 		{
 			AudioManager.Play (heartbeatSound, transform, true, false, 0.2f);
 		}
@@ -72,7 +72,7 @@ public class LifeControl : MonoBehaviour {
 		{
 			GameObject.Find (AudioManager.GetSoundGOName( heartbeatSound )).audio.loop = false;
 		}
-		else if (health <= 0 && GameObject.Find (AudioManager.GetSoundGOName( heartbeatSound )))
+		else if (health <= 0)
 		{
 			Destroy (GameObject.Find (AudioManager.GetSoundGOName( heartbeatSound )));
 			AudioManager.Play (deadSound[Random.Range (0,deadSound.Length)], transform, false);
@@ -121,7 +121,7 @@ public class LifeControl : MonoBehaviour {
 		if (lastHit + regenerateRate < Time.time && health < 100 && lastHit != 0)
 		{
 			lastHit = Time.time - regenerateRate + 0.5f;
-			health += 2;
+			changeHealth (2);
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -25,7 +26,7 @@ public class DangerTests
 	}
 
 	[Fact]
-	public void HitsScreamAndQuickenTheHeartAndBreathUntilHealthComesBack ()
+	public async Task HitsScreamAndQuickenTheHeartAndBreathUntilHealthComesBack ()
 	{
 		Play.Run("Intro", "wait 0.5");
 		Life().changeHealth(-10);
@@ -45,6 +46,16 @@ public class DangerTests
 		Assert.Equal(100, Life().health);
 		Assert.DoesNotContain("hear heartbeatSound", text);
 		Assert.DoesNotContain("hear breathStage", text);
+
+		// With one hurt sound and one breath, and from an odd health, back to 100 and quiet.
+		Play.Run("Intro", "wait 0.5");
+		CharacterSounds sounds = GameObject.Find("Main Camera").GetComponent<CharacterSounds>();
+		sounds.hurtSounds = new[] { sounds.hurtSounds[0] };
+		sounds.breathStage1 = new[] { sounds.breathStage1[0] };
+		await Task.Run(() => { Life().changeHealth(-1); text = Play.More("wait 6", "listen"); }).WaitAsync(System.TimeSpan.FromSeconds(30));
+		Assert.Matches(@"play hurtSounds_0 [^$]*play breathStage1_0 ", text);
+		Assert.Equal(100, Life().health);
+		Assert.DoesNotContain("hear heartbeatSound", text);
 	}
 
 	[Fact]
@@ -64,6 +75,12 @@ public class DangerTests
 		text = Play.More("wait 11");
 		Assert.Contains("play introsequenceShort [Sound]", text);
 		Assert.Equal(100, Life().health);
+
+		// Killed at one bite, before any heartbeat.
+		Life().changeHealth(-120, "Velicoraptor");
+		text = Play.More("wait 0.5");
+		Assert.Matches(@"DEAD![^$]*play deadSound_\d+ [^$]*play fallSound_\d+ ", text);
+		Assert.DoesNotContain("play heartbeatSound", text);
 	}
 
 	[Fact]
@@ -126,6 +143,10 @@ public class DangerTests
 		Assert.Matches(@"hear battleMusic \[Sound\] vol 0.0[0-9]", text);
 		text = Play.More("wait 1", "listen");
 		Assert.DoesNotContain("hear battleMusic", text);
+
+		foreach (Transform each in GameObject.Find("Velicoraptors").transform)
+			Object.Destroy(each.gameObject);
+		Assert.DoesNotContain("battleMusic", Play.More("wait 0.5"));
 	}
 
 	[Fact]

@@ -25,7 +25,7 @@ public class MusicController : MonoBehaviour {
 			}		
 		}			
 
-		if (distance < 25 && CharacterControlScript.CheckStage () < 6 && !CheckCollisionScript.CollisionWith ("Shed/Inside/Floor") && !CheckCollisionScript.CollisionWith ("Radio Station/Inside/Floor")) {
+		if (distance != -1 && distance < 25 && CharacterControlScript.CheckStage () < 6 && !CheckCollisionScript.CollisionWith ("Shed/Inside/Floor") && !CheckCollisionScript.CollisionWith ("Radio Station/Inside/Floor")) {
 			fade = 1.0f;		
 		}else if(musicGO != null){
 			fade = -1.0f;		

@@ -58,7 +58,7 @@ public class CharacterSounds : MonoBehaviour
 			{
 				tempLastPlayedBreath = Random.Range(0, soundArray.Length);
 			}
-			while (tempLastPlayedBreath == lastPlayedBreath);
+			while (tempLastPlayedBreath == lastPlayedBreath && soundArray.Length > 1);
 
 			lastPlayedBreath = tempLastPlayedBreath;
 
@@ -82,7 +82,7 @@ public class CharacterSounds : MonoBehaviour
 			{
 				tempLastHurt = Random.Range(0, hurtSounds.Length);
 			}
-			while (tempLastHurt == lastHurt);
+			while (tempLastHurt == lastHurt && hurtSounds.Length > 1);
 
 			lastHurt = tempLastHurt;
 
@@ -92,7 +92,7 @@ public class CharacterSounds : MonoBehaviour
 
 	public bool IsScreaming()
 	{
-		if (GameObject.Find(lastPlayedBreathName) == null)
+		if (GameObject.Find(AudioManager.GetSoundGOName(hurtSounds[lastHurt])) != null)
 		{
 			return true;
 		}
