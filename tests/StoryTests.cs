@@ -40,6 +40,9 @@ public class StoryTests
 		Assert.Equal("Game", Application.loadedLevelName);
 		Play.More("wait 5");
 		Assert.Equal("Intro", Application.loadedLevelName);
+		Application.LoadLevel("Game");
+		Play.More("wait 5");
+		Assert.Equal("Game", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -16,6 +16,7 @@ public class Startup : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		CharacterControlScript = GameObject.Find ("Character").GetComponent<CharacterControl>();
+		fading = false;
 		
 		if (OscReceiver.usingGyro){
 			gameStarted = false;
@@ -53,7 +54,7 @@ public class Startup : MonoBehaviour {
 		}	
 		
 		//* 5-sps
-		if( (Application.loadedLevelName == "Test" && Input.GetKeyDown(KeyCode.Escape))  || Time.time >= 180) {
+		if( (Application.loadedLevelName == "Test" && Input.GetKeyDown(KeyCode.Escape))  || Time.timeSinceLevelLoad >= 180) {
 			fading = true;
 		}
 		
