@@ -34,6 +34,7 @@ public class PauseMenu : MonoBehaviour
 	{
 		target = GameObject.Find("Character").transform;
 		savedTimeScale = 1.0f;						//* 5-p
+		audioListenerVolume = AudioListener.volume;
 		selector = new MenuSelection();
 		UnPauseGame();						//* 5-p, initializes Menu system
 	}																	//* 5-p
