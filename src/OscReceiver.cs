@@ -45,7 +45,7 @@ public class OscReceiver : MonoBehaviour
 	void Start()
 	{
 		RemoteIp = GetLocalIPAdress();
-		if(RemoteIp == "127.0.0.1")
+		if(RemoteIp == "127.0.0.1" || RemoteIp == "NoNet")
 		{
 			print ("It seems like you are not connected to a network");
 			print ("Please make sure that your iPod or iPhone is connected to the same wifi network as you computer");
@@ -109,6 +109,8 @@ public class OscReceiver : MonoBehaviour
 			string value = (string) msg.Values [0];
 			Debug.Log (value);
 			UDPPacketIO udp = new UDPPacketIO (value, SendToPort, SendToPort);
+			if (oscControlHandler != null)
+				oscControlHandler.Cancel ();
 			oscControlHandler = new Osc(udp);
 			OSCSend ("/receiveConnect 1");
 			ipodFound = true;

@@ -229,8 +229,9 @@ public class SoundController : MonoBehaviour
 	{
 		if (CheckArray(sound) != -1)
 		{
-			soundArray[CheckArray(sound)] = soundArray[soundArray.Length - 1];
+			soundArray[CheckArray(sound)] = soundArray[soundArray.Length - 2];
 			Array.Resize(ref soundArray, soundArray.Length - 1);
+			soundArray[soundArray.Length - 1] = null;
 		}
 	}
 
