@@ -47,7 +47,7 @@ public static class Host
 	public static void Run (string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-		float seconds = 0;
+		float seconds = 0, x = 0, y = 0;
 		bool timed = words.Length > 1 && float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds);
 		string rest = words.Length > 1 ? line.Trim().Substring(words[0].Length).Trim() : "";
 		if (words.Length == 0)
@@ -68,10 +68,11 @@ public static class Host
 			Input.Press(rest);
 			Frames(0.02f);
 		}
-		else if (words[0] == "mouse" && timed && words.Length == 4)
+		else if (words[0] == "mouse" && timed && words.Length == 4 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+			&& float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
 		{
-			Input.SetAxis("Mouse X", float.Parse(words[1], CultureInfo.InvariantCulture));
-			Input.SetAxis("Mouse Y", float.Parse(words[2], CultureInfo.InvariantCulture));
+			Input.SetAxis("Mouse X", x);
+			Input.SetAxis("Mouse Y", y);
 			Frames(seconds);
 			Input.SetAxis("Mouse X", 0);
 			Input.SetAxis("Mouse Y", 0);

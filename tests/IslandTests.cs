@@ -40,6 +40,7 @@ public class IslandTests
 		string text = Play.Run("Intro", "mouse 2 1 0.5", "show Main Camera", "mouse 0 -1 0.1", "show Main Camera");
 		Assert.Contains("Main Camera at (0.00, 0.00, 0.00) angles (300.00, 30.00, 0.00)", text);
 		Assert.Contains("Main Camera at (0.00, 0.00, 0.00) angles (15.00, 30.00, 0.00)", text);
+		Assert.Contains("can't read: mouse x 0 0.02", Play.More("mouse x 0 0.02"));
 	}
 
 	[Fact]
