@@ -3,47 +3,47 @@ using UnityEngine;
 public class PauseMenu : MonoBehaviour
 {
 	public AudioClip musicStart;
-	public AudioClip musicLoop;			//* 5-psfx1		
+	public AudioClip musicLoop;
 	
 	private GameObject musicGO;
 	
-	public AudioClip[] MenuSounds;		//* 5-psfx2
+	public AudioClip[] MenuSounds;
 	private string[] mainOptions = new string[] {"Continue", "Interaction", "Exit"};
 	private MenuSelection selector;
 	private string selected;
 	private bool clicked;
 
 
-	public static bool paused = false;						//* 5-p
+	public static bool paused = false;
 	private float secondaryvolume = 0.4f;
 	
-	private float audioListenerVolume;						//* 5-p
+	private float audioListenerVolume;
 	private Transform target;
 	
-	private float savedTimeScale;							//* 5-p
+	private float savedTimeScale;
 	private float startTime = 0.1f;
 	private string currentSelect;
 	private string currentPlaying;
 	private bool justPaused;
 	
-	private menuLayer currentLayer;							//* 5-p
-	private menuLayer currentLayerController;				//* 5-p
-	private int innerController;							//* 5-p
+	private menuLayer currentLayer;
+	private menuLayer currentLayerController;
+	private int innerController;
 	
 	private void Start()
 	{
 		target = GameObject.Find("Character").transform;
-		savedTimeScale = 1.0f;						//* 5-p
+		savedTimeScale = 1.0f;
 		audioListenerVolume = AudioListener.volume;
 		selector = new MenuSelection();
-		UnPauseGame();						//* 5-p, initializes Menu system
-	}																	//* 5-p
+		UnPauseGame();	// initializes Menu system
+	}
 	
 	private void Update()
 	{
 		
 		// Pause menu
-		if( Input.GetKeyDown("escape") ) {	//* 5-p
+		if( Input.GetKeyDown("escape") ) {
 			switch(currentLayer) {
 			case menuLayer.NONE:
 				PauseGame();
@@ -77,20 +77,20 @@ public class PauseMenu : MonoBehaviour
 		if (paused) {
 			if (GameObject.Find(AudioManager.GetSoundGOName (musicStart)) != null && !GameObject.Find(AudioManager.GetSoundGOName (musicStart)).audio.isPlaying) { 
 				Destroy(musicGO);
-				AudioManager.Play(musicLoop, Vector3.zero,0.1f ,true, false, "Menu");	//* 5-psfx1
+				AudioManager.Play(musicLoop, Vector3.zero,0.1f ,true, false, "Menu");
 				musicGO = GameObject.Find(AudioManager.GetSoundGOName (musicLoop));
 			}
 		}
 
 
 		
-	}														//* 5-p
+	}
 	
-	private void OnGUI()									//* 5-p
+	private void OnGUI()
 	{
 		
 		
-		if( IsGamePaused() ) {								//* 5-p
+		if( IsGamePaused() ) {
 			switch(currentLayerController) {
 			case menuLayer.MAIN:
 				MainPauseMenu();
@@ -108,8 +108,8 @@ public class PauseMenu : MonoBehaviour
 				innerController = 0;
 			}
 			
-		}												//* 5-p	
-	}														//* 5-p
+		}
+	}
 
 	private void BeginPage(int width, int height) {
 		GUILayout.BeginArea (new Rect((Screen.width - width)/2, (Screen.height - height)/2, width, height));
@@ -118,7 +118,7 @@ public class PauseMenu : MonoBehaviour
 	private void ShowBackButton() {
 		GUI.SetNextControlName("Back"); 
 		if (GUILayout.Button("Back") || clicked&&selected=="Back") {
-			currentLayer = menuLayer.MAIN;			//* 5-p			
+			currentLayer = menuLayer.MAIN;
 			
 			selector.resetIndex();
 		}
@@ -127,35 +127,35 @@ public class PauseMenu : MonoBehaviour
 	private void ShowExitButton() {
 		GUI.SetNextControlName("Exit"); 
 		if (GUILayout.Button("Exit")|| clicked&&selected=="Exit") {
-			Debug.Log("Quitting application");					//* 5-p
-			Application.Quit();		//* 5-p
+			Debug.Log("Quitting application");
+			Application.Quit();
 		}
 	}
 	
 	private void EndPage() {
-		if(currentLayer != menuLayer.MAIN)	//* 5-p
+		if(currentLayer != menuLayer.MAIN)
 			ShowBackButton();
-		else								//* 5-p
+		else
 			ShowExitButton();
 		GUILayout.EndArea();
-		clicked = false;						//* 5-p
+		clicked = false;
 		
 	}
 	
 	private void MainPauseMenu() {
 		selector.menuOption = mainOptions;
-		BeginPage(200,200);							//* 5-p
+		BeginPage(200,200);
 		GUI.SetNextControlName (mainOptions[0]); 
-		if (GUILayout.Button("Continue")|| clicked&&selected==mainOptions[0]) {			//* 5-p
+		if (GUILayout.Button("Continue")|| clicked&&selected==mainOptions[0]) {
 			UnPauseGame();
 		}
 		
 		GUI.SetNextControlName(mainOptions[1]); 
-		if (GUILayout.Button("Interaction Controls")|| clicked&&selected==mainOptions[1]) {	//* 5-p
+		if (GUILayout.Button("Interaction Controls")|| clicked&&selected==mainOptions[1]) {
 			if (OscReceiver.usingGyro){
 				if (!GameObject.Find("Audio: "+ MenuSounds [7].name))
 				{
-					AudioManager.Play(MenuSounds[7],target,secondaryvolume,false, "Menu");		//* 5-psfx2
+					AudioManager.Play(MenuSounds[7],target,secondaryvolume,false, "Menu");
 					currentPlaying = MenuSounds[7].name;
 				}
 			} else if(!GameObject.Find("Audio: "+ MenuSounds [6].name))
@@ -165,19 +165,19 @@ public class PauseMenu : MonoBehaviour
 			}
 		}
 		
-		EndPage();											//* 5-p
-		GUI.FocusControl(selected);							//* 5-p		
+		EndPage();
+		GUI.FocusControl(selected);
 	}
 	
-	private bool IsBeginning() {							//* 5-p
-		return Time.time < startTime;	}					//* 5-p
+	private bool IsBeginning() {
+		return Time.time < startTime;	}
 	
-	private bool IsGamePaused() {							//* 5-p
-		return Time.timeScale == 0;	}						//* 5-p
+	private bool IsGamePaused() {
+		return Time.timeScale == 0;	}
 	
 	
 	
-	private void PauseGame() {								//* 5-p
+	private void PauseGame() {
 		
 		justPaused = true;
 		paused = true;
@@ -192,15 +192,15 @@ public class PauseMenu : MonoBehaviour
 		selector.menuOption = mainOptions;
 		selector.resetIndex();
 		MouseLook.pauseActive = true;
-		AudioManager.Play(musicStart, Vector3.zero,0.1f, false, false , "Menu");		//* 5-psfx1
+		AudioManager.Play(musicStart, Vector3.zero,0.1f, false, false , "Menu");
 		musicGO = GameObject.Find(AudioManager.GetSoundGOName (musicStart));
 		
 		GameObject.Find("Character").GetComponent<SoundController>().Pause();
 		
-		currentLayer = menuLayer.MAIN;	}					//* 5-p
+		currentLayer = menuLayer.MAIN;	}
 
 	
-	private void UnPauseGame() {							//* 5-p
+	private void UnPauseGame() {
 		
 		if (GameObject.Find("Audio: " + currentPlaying))
 		{ Destroy(GameObject.Find("Audio: " + currentPlaying)); 
@@ -225,7 +225,7 @@ public class PauseMenu : MonoBehaviour
 		
 		
 		
-	}														//* 5-p
+	}
 	
 	public void PlayMenu(string selected)
 	{
@@ -239,7 +239,7 @@ public class PauseMenu : MonoBehaviour
 			{
 				
 			case "Continue" :
-				if (justPaused == true)		//* 5-psfx2
+				if (justPaused == true)
 				{
 					AudioManager.Play(MenuSounds [8], target, false, "Menu");
 					currentPlaying = MenuSounds [8].name;
@@ -282,7 +282,7 @@ public class PauseMenu : MonoBehaviour
 		}
 	}
 
-	private enum menuLayer {								//* 5-p
-		NONE, MAIN, HELP	}								//* 5-p
+	private enum menuLayer {
+		NONE, MAIN, HELP	}
 	
 }

@@ -1,14 +1,14 @@
 using UnityEngine;
 
-public class TestInteraction : MonoBehaviour {	//* 5-ti
+public class TestInteraction : MonoBehaviour {
 
 	void OnTriggerStay(Collider other) {
-		if (Input.GetKey ("e")) {									//* 5-ti
-			if(other.name == "Engine" || other.name =="Options"){	//* 5-ti
-				other.transform.position = new Vector3 (other.transform.position.x + Random.Range(-100.0f, 100.0f),		//* 5-ti
-				                                        other.transform.position.y, 												//* 5-ti
-				                                        other.transform.position.z + Random.Range(-100.0f, 100.0f));		//* 5-ti
+		if (Input.GetKey ("e")) {
+			if(other.name == "Engine" || other.name =="Options"){
+				other.transform.position = new Vector3 (other.transform.position.x + Random.Range(-100.0f, 100.0f),
+				                                        other.transform.position.y,
+				                                        other.transform.position.z + Random.Range(-100.0f, 100.0f));
 			}
-		}																							//* 5-ti
+		}
 	}
 }
