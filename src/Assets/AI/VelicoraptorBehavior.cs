@@ -59,7 +59,7 @@ public class VelicoraptorBehavior : AudioManager
 		charlife = (LifeControl)GameObject.Find("Main Camera").GetComponent (typeof(LifeControl));
 		
 		
-		target = (Transform) GameObject.Find("Character").transform;
+		target = GameObject.Find("Character").transform;
 		
 		// General variables linked to the Velicoraptor
 		head = gameObject.transform.Find ("dinosaurmouth").gameObject;

@@ -194,9 +194,7 @@ public class Menu : MonoBehaviour {
 			{
 				Debug.Log("Here the IP");
 				
-				string i = OscReceiver.RemoteIp;
-				
-				StartCoroutine(readIP(i));
+				StartCoroutine(readIP(OscReceiver.RemoteIp));
 				
 				
 				
